@@ -1,4 +1,4 @@
-// The Unity player's part for AdsControl: screen WIDTH HEIGHT, then a command a line (README.md).
+// The Unity player's part for AdsControl; README.md lists its commands.
 using System;
 using UnityEngine;
 
@@ -16,5 +16,6 @@ while ((line = Console.ReadLine()) != null)
         case "send": AdsControl.Instance.SendMessage(word[1]); break;
         case "tap": AdsControl.Instance.Tap(float.Parse(word[1]), float.Parse(word[2])); break;
         case "wait": MonoBehaviour.Wait(float.Parse(word[1])); break;
+        case "video": AppTrackerAndroid.onMediaFinishedEvent(bool.Parse(word[1])); break;
     }
 }

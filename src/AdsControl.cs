@@ -58,6 +58,7 @@ public class AdsControl : MonoBehaviour
 
 		_instance = this;
 		DontDestroyOnLoad (gameObject);
+		AppTrackerAndroid.onMediaFinishedEvent += onMediaFinished;
 	}
 
 	public void showAds(){
@@ -152,6 +153,7 @@ public class AdsControl : MonoBehaviour
                     }
                 }
                 if (GUI.Button(new Rect(1078, 764, 260, 323), string.Empty, showvideo)) {
+                    AppTrackerAndroid.loadModule("video");
                 }
                 if (GUI.Button(new Rect(1547, 739, 328, 297), string.Empty, rateus))
                 {

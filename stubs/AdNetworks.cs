@@ -1,4 +1,4 @@
-// Stand-ins for the ad networks' Unity plugins, services that can't be had here: each call prints one line.
+// Stand-ins for the ad networks' Unity plugins: each call prints one line.
 using System;
 
 public static class HZInterstitialAd { public static void show() => Console.WriteLine("Heyzap interstitial"); }
@@ -16,4 +16,10 @@ public static class InMobiAndroid
 {
     public static void destroyBanner() => Console.WriteLine("InMobi banner destroyed");
     public static void showInterstitial() => Console.WriteLine("InMobi interstitial");
+}
+
+public static class AppTrackerAndroid
+{
+    public static Action<bool> onMediaFinishedEvent;
+    public static void loadModule(string placement) => Console.WriteLine("Leadbolt " + placement);
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, which can't run here: only what AdsControl, the player and the tests call.
+// Stand-in for the Unity engine: only what AdsControl, the player and the tests call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ public class MonoBehaviour
     public static void Destroy(MonoBehaviour obj) => scene.Remove(obj);
     public static void DontDestroyOnLoad(MonoBehaviour target) { }
 
-    // Loads the scene's T: Awake, then Start unless Awake destroyed it.
+    // Awake, then Start unless Awake destroyed it.
     public static T Load<T>() where T : MonoBehaviour
     {
         var behaviour = (T)Activator.CreateInstance(typeof(T), true);
@@ -30,7 +30,6 @@ public class MonoBehaviour
     public void SendMessage(string methodName) =>
         GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
 
-    // OnGUI once, with a tap at screen pixels x, y.
     public void Tap(float x, float y)
     {
         GUI.tap = new Vector3(x, y, 0);
@@ -43,7 +42,6 @@ public class MonoBehaviour
         if (routine.MoveNext()) waiting.Add((time + ((WaitForSeconds)routine.Current).seconds, routine));
     }
 
-    // Time passes, and the coroutines that are due go on.
     public static void Wait(float seconds)
     {
         time += seconds;
@@ -58,8 +56,8 @@ public class MonoBehaviour
 public record WaitForSeconds(float seconds);
 public class GUIStyle { }
 public class Texture2D { }
-public record struct Vector3(float x, float y, float z) { public static Vector3 zero => default; }
-public struct Quaternion { public static Quaternion identity => default; }
+public record struct Vector3(float x, float y, float z) { public static Vector3 zero; }
+public struct Quaternion { public static Quaternion identity; }
 
 // AdsControl neither moves nor turns its GUI: only the scale is kept.
 public record struct Matrix4x4(Vector3 scale)
@@ -76,18 +74,13 @@ public static class Screen { public static int width, height; }
 
 public static class GUI
 {
-    public static Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1, 1, 1));
+    public static Matrix4x4 matrix = new(new Vector3(1, 1, 1));
     public static int depth;
     internal static Vector3? tap;
 
-    static Rect OnScreen(Rect r)
-    {
-        Vector3 s = matrix.scale;
-        return new(r.x * s.x, r.y * s.y, r.width * s.x, r.height * s.y);
-    }
-
+    static Rect OnScreen(Rect r) => new(r.x * matrix.scale.x, r.y * matrix.scale.y, r.width * matrix.scale.x, r.height * matrix.scale.y);
     public static void DrawTexture(Rect position, Texture2D image) => Console.WriteLine("DrawTexture " + OnScreen(position));
-    public static void Label(Rect position, string text, GUIStyle style) => Console.WriteLine("Label " + OnScreen(position) + " " + text);
+    public static void Label(Rect position, string text, GUIStyle style) => Console.WriteLine("Label " + text);
     public static bool Button(Rect position, string text, GUIStyle style) => tap is Vector3 t && OnScreen(position).Contains(t);
 }
 

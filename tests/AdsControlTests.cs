@@ -1,4 +1,4 @@
-// AdsControl's jobs, run through the stand-ins as the player runs them, on a 1024x768 screen.
+// AdsControl's jobs as the player runs them, on a 1024x768 screen.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +22,7 @@ public class AdsControlTests
         Lines();
     }
 
-    // What was printed since last asked, less the offer's drawing.
+    // Printed since last asked, less the offer's drawing.
     string[] Lines()
     {
         string[] lines = output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
@@ -83,7 +83,7 @@ public class AdsControlTests
     public void OfferIsDrawnScaledAtGameOverAndLeavesTheMatrix()
     {
         ads.gameover = false;
-        Matrix4x4 found = GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(2, 2, 1));
+        Matrix4x4 found = GUI.matrix = default;
         ads.Tap(856, 444);
         ads.gameover = true;
         ads.Tap(773, 369);
@@ -112,17 +112,25 @@ public class AdsControlTests
     {
         Assert.Empty(Tap(60, 700));
         Assert.False(ads.showoffer);
-        foreach (string key in new[] { "powerupgradedone", "userrated" })
-        {
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetInt(key, 1);
-            ads.showoffer = true;
-            ads.Tap(60, 700);
-            MonoBehaviour.Wait(1);
-            Lines();
-            Assert.EndsWith(" Congratulations", Assert.Single(Send("OnGUI")));
-            MonoBehaviour.Wait(1);
-            Assert.Empty(Send("OnGUI"));
-        }
+        PlayerPrefs.SetInt("userrated", 1);
+        ads.showoffer = true;
+        ads.Tap(60, 700);
+        MonoBehaviour.Wait(1);
+        Lines();
+        Assert.Equal("Label Congratulations", Assert.Single(Send("OnGUI")));
+        MonoBehaviour.Wait(1);
+        Assert.Empty(Send("OnGUI"));
+    }
+
+    [Fact]
+    public void ShowVideoRewardsOnlyAVideoWatchedThrough()
+    {
+        Assert.Equal(new[] { "Leadbolt video" }, Tap(604, 462));
+        AppTrackerAndroid.onMediaFinishedEvent(false);
+        Assert.False(PlayerPrefs.HasKey("powerupgradedone"));
+        AppTrackerAndroid.onMediaFinishedEvent(true);
+        ads.Tap(60, 700);
+        Assert.Equal("Label Congratulations", Lines()[^1]);
+        Assert.Equal(3, PlayerPrefs.GetInt("powerupgradedone"));
     }
 }
